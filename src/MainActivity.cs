@@ -356,6 +356,7 @@ namespace VadodaraByFoot.Droid
                 {
                     case LocationSettingsStatusCodes.Success:
                         Log.Info(TAG, "All location settings are satisfied.");
+                        await StartLocationUpdates();
                         break;
                     case LocationSettingsStatusCodes.ResolutionRequired:
                         Log.Info(TAG, "Location settings are not satisfied. Show the user a dialog toupgrade location settings ");

@@ -1,0 +1,49 @@
+// Plays Android's part for MainActivity on the stand-in device of stubs/: one visit to the app as
+// a phone would make it. Arguments (optional): width and height in px, density, API level.
+// Its output is the app's log.
+using System;
+using System.Globalization;
+using Android;
+using Android.App;
+using Android.Content;
+using Android.Content.PM;
+using Android.Content.Res;
+using Android.Gms.Location;
+using Android.OS;
+using VadodaraByFoot;
+using VadodaraByFoot.Droid;
+
+var metrics = Resources.System.DisplayMetrics;
+if (args.Length == 4)
+{
+    metrics.WidthPixels = int.Parse(args[0]);
+    metrics.HeightPixels = int.Parse(args[1]);
+    metrics.Density = float.Parse(args[2], CultureInfo.InvariantCulture);
+    Build.VERSION.SdkInt = (BuildVersionCodes)int.Parse(args[3]);
+}
+// Location is off on this phone until the user turns it on from the settings dialog.
+LocationServices.SettingsApi.LocationOn = false;
+
+var activity = new MainActivity();
+activity.PerformCreate(null);
+activity.PerformStart();
+activity.PerformResume();
+Console.WriteLine($"AppStatics: {AppStatics.DeviceWidth} x {AppStatics.DeviceHeight} dp, {AppStatics.AndroidScreenResolutionType}, action bar {AppStatics.ActionBarHeight} dp; App.VersionSDKCheck {App.VersionSDKCheck}");
+
+// The user grants location in the permission dialog.
+string[] permissions = { Manifest.Permission.AccessCoarseLocation, Manifest.Permission.AccessFineLocation };
+Context.GrantedPermissions.UnionWith(permissions);
+activity.OnRequestPermissionsResult(0, permissions, new[] { Permission.Granted, Permission.Granted });
+
+// The user turns location on in the settings dialog.
+LocationServices.SettingsApi.LocationOn = true;
+activity.DispatchActivityResult(1, Result.Ok, null);
+
+// To the background and back: the settings check now passes and location updates start.
+activity.PerformPause();
+activity.PerformStart();
+activity.PerformResume();
+LocationServices.FusedLocationApi.ReportLocation(new Android.Locations.Location());
+
+activity.PerformPause();
+activity.PerformDestroy();
