@@ -12,8 +12,8 @@ using Android.Content.Res;
 using Android.Gms.Common;
 using Android.Gms.Location;
 using Android.OS;
-using VadodaraByFoot;
 using Plugin.Permissions;
+using VadodaraByFoot;
 using VadodaraByFoot.Droid;
 
 var metrics = Resources.System.DisplayMetrics;
