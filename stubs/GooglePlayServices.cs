@@ -162,9 +162,11 @@ namespace Android.Gms.Location
     {
         readonly List<ILocationListener> listeners = new List<ILocationListener>();
 
+        // A listener already kept has its earlier request replaced, so it is kept once.
         public Task RequestLocationUpdates(GoogleApiClient client, LocationRequest request, ILocationListener listener)
         {
-            listeners.Add(listener);
+            if (!listeners.Contains(listener))
+                listeners.Add(listener);
             return Task.CompletedTask;
         }
 
