@@ -217,26 +217,26 @@ namespace VadodaraByFoot.Droid
             AppStatics.DeviceHeight = heightInDp;
 
             float den = Resources.DisplayMetrics.Density;
-            // Density is matched exactly against a fixed set of values. Any other density, such as
-            // 2.625, matches nothing and leaves AppStatics.AndroidScreenResolutionType unchanged.
-            // Densities 2.5, 3.5 and 4.5 share a bucket name with the value below them.
-            if (den == 0.75)
+            // Each value that the density reaches overwrites the bucket before it, so a density
+            // between two values, such as 2.625, takes the bucket of the value below it, as
+            // densities 2.5, 3.5 and 4.5 do.
+            if (den >= 0.75)
                 AppStatics.AndroidScreenResolutionType = "ldpi";
-            if (den == 1)
+            if (den >= 1)
                 AppStatics.AndroidScreenResolutionType = "mdpi";
-            if (den == 1.5)
+            if (den >= 1.5)
                 AppStatics.AndroidScreenResolutionType = "hdpi";
-            if (den == 2)
+            if (den >= 2)
                 AppStatics.AndroidScreenResolutionType = "xhdpi";
-            if (den == 2.5)
+            if (den >= 2.5)
                 AppStatics.AndroidScreenResolutionType = "xhdpi";
-            if (den == 3)
+            if (den >= 3)
                 AppStatics.AndroidScreenResolutionType = "xxhdpi";
-            if (den == 3.5)
+            if (den >= 3.5)
                 AppStatics.AndroidScreenResolutionType = "xxhdpi";
-            if (den == 4)
+            if (den >= 4)
                 AppStatics.AndroidScreenResolutionType = "xxxhdpi";
-            if (den == 4.5)
+            if (den >= 4.5)
                 AppStatics.AndroidScreenResolutionType = "xxxhdpi";
         }
         

@@ -59,13 +59,13 @@ namespace VadodaraByFoot.Tests
         }
 
         [Fact]
-        public void DensityOutsideTheTableKeepsTheResolutionType()
+        public void DensityBetweenTwoValuesTakesTheBucketBelow()
         {
             AppStatics.AndroidScreenResolutionType = "before";
             Resources.System.DisplayMetrics.Density = 2.625f;
             Activity.PerformCreate(null);
 
-            Assert.Equal("before", AppStatics.AndroidScreenResolutionType);
+            Assert.Equal("xhdpi", AppStatics.AndroidScreenResolutionType);
         }
     }
 }
