@@ -364,7 +364,7 @@ namespace VadodaraByFoot.Droid
                         {
                             // Show the dialog by calling startResolutionForResult(), and check the result
                             // in onActivityResult().
-                            status.StartResolutionForResult((Activity)this, REQUEST_CHECK_SETTINGS);
+                            status.StartResolutionForResult(this, REQUEST_CHECK_SETTINGS);
                         }
                         catch (IntentSender.SendIntentException)
                         {
